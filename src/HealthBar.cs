@@ -29,7 +29,7 @@ public class HealthBar : MonoBehaviour {
 			rag = PlayerPrefs.GetInt("ragdoll");
 			// A set ragdoll flag makes this hit count once more, then the flag is cleared.
 			if (rag == 1) {
-				RemoveHealth(hitDamage);
+				hitDamage *= 2;
 				PlayerPrefs.SetInt("ragdoll",0);
 			}
 			

@@ -16,12 +16,14 @@ public class audioOn_Off_InGame : MonoBehaviour {
 	public void Start () {
 		// With no stored key, _cTex keeps its Inspector value and mute is left untouched.
 		if (PlayerPrefs.HasKey("audioOption") == true) {
+			// A stored "1" stays muted, and cTex follows so the first tap unmutes.
 			if (PlayerPrefs.GetString("audioOption") == "1") {
-				_cTex = soundOn;
-				setAudio(false);
-			} else {
+				cTex = 1;
 				_cTex = soundOff;
 				setAudio(true);
+			} else {
+				_cTex = soundOn;
+				setAudio(false);
 			}
 		}
 	}

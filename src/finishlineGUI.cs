@@ -9,6 +9,10 @@ public class finishlineGUI : MonoBehaviour {
 	public Texture2D tex_SingleRun;
 	public bool finished;
 
+	public void OnTriggerEnter (Collider other) {
+		if (other.tag == "finish") finished = true;
+	}
+
 	public void OnGUI ()
 	{
 		GUI.skin = hideGUI;

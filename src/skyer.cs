@@ -303,7 +303,7 @@ public class skyer : MonoBehaviour {
 	public void doRagdoll()
 	{
 		radDollObj.switchX();
-		healthBar.SendMessage("customHit");
+		healthBar.SendMessage("customHit", 20);
 	}
 	public void finishGame()
 	{

@@ -56,7 +56,7 @@ static class Scenes {
 				// 0 white, 1 blue, 2 green, 3 yellow, as skyer's comment has them.
 				tricks.hColors = new[] { new Color(1, 1, 1), new Color(0, 0, 1), new Color(0, 1, 0), new Color(1, 1, 0) };
 				tricks.numberArray = Enumerable.Range(0, 10).Select(i => new Mesh { name = "" + i }).ToArray();
-				tricks.numberDisplay = Enumerable.Range(0, 7).Select(i => Object("digit" + i).Add<MeshFilter>()).ToArray();
+				tricks.numberDisplay = Enumerable.Range(0, 5).Select(i => Object("digit" + i).Add<MeshFilter>()).ToArray();
 				if (level == "infiniteRun") {
 					var mover = Object("mainMove");
 					mover.Add<mainMove>().mainWheel = mover.Add<WheelCollider>();

@@ -131,7 +131,7 @@ namespace UnityEngine {
 		public static void Log(object message) => Console.Error.WriteLine(message);
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { StretchToFill, ScaleToFit }
 
 	public static class GUI {
 		public static int depth;

@@ -130,14 +130,14 @@ namespace UnityEngine {
 		public void LookAt(Transform target, Vector3 worldUp) => rotation = Quaternion.LookRotation(target.position - position, worldUp);
 	}
 
-	public enum ForceMode { Force, Impulse }
+	public enum ForceMode { Impulse }
 
 	public class Rigidbody : Component {
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1;
 		public bool isKinematic;
 		public void AddForce(Vector3 force, ForceMode mode) {
-			if (!isKinematic) velocity += force / mass * (mode == ForceMode.Impulse ? 1 : Time.deltaTime);
+			if (!isKinematic) velocity += force / mass;
 		}
 		public void AddRelativeTorque(Vector3 torque) {
 			if (!isKinematic) angularVelocity += transform.rotation * torque * Time.deltaTime / mass;

@@ -30,7 +30,7 @@ namespace UnityEngine {
 		static Quaternion U(N.Quaternion q) => new Quaternion(q.X, q.Y, q.Z, q.W);
 		const float Rad = (float)(Math.PI / 180);
 
-		// Unity turns about z, then x, then y, the order of yaw, pitch and roll.
+		// Unity turns about z, then x, then y, as CreateFromYawPitchRoll does.
 		public static Quaternion Euler(float x, float y, float z) => U(N.Quaternion.CreateFromYawPitchRoll(y * Rad, x * Rad, z * Rad));
 		public static Quaternion Euler(Vector3 v) => Euler(v.x, v.y, v.z);
 		public Vector3 eulerAngles {

@@ -10,17 +10,17 @@ public class mainMove : MonoBehaviour {
 	public int brake_max = 100;
 	
 	//calculated values
-	private int steer;
-	private int motor;
-	private int brake;
+	private float steer;
+	private float motor;
+	private float brake;
 	
 	// FixedUpdate is called once per physics step
 	public void FixedUpdate () {
 	
 		//calculate input
-		steer = (int)Mathf.Clamp(Input.GetAxis("Horizontal"), -1, 1);
-		motor = (int)Mathf.Clamp(Input.GetAxis("Vertical"), 0, 1);
-		brake = (int)(-1 * Mathf.Clamp(Input.GetAxis("Vertical"), -1, 0));
+		steer = Mathf.Clamp(Input.GetAxis("Horizontal"), -1, 1);
+		motor = Mathf.Clamp(Input.GetAxis("Vertical"), 0, 1);
+		brake = -1 * Mathf.Clamp(Input.GetAxis("Vertical"), -1, 0);
 		
 		//set values in wheels
 		mainWheel.motorTorque = motor_max * motor;

@@ -335,7 +335,7 @@ public class skyer : MonoBehaviour {
 	}
 	else
 	{
-	tempOS = (int)Mathf.Round( (score/Time.timeSinceLevelLoad) );
+	tempOS = (int)Mathf.Round( Mathf.Min(99999, score/Time.timeSinceLevelLoad) );
 	numberDisplay[4].mesh = numberArray[0];
 	numberDisplay[3].mesh = numberArray[0];
 	while (tempOS!=0 )

@@ -67,9 +67,9 @@ public class TrickRunTests : Play {
 
 	[Theory]
 	[InlineData("1", "1", 20, 10, 0)]
-	[InlineData("-0.5", "-1", 0, 0, 100)]
-	[InlineData("-1", "0.5", -20, 0, 0)]
-	public void MainMoveDrivesItsWheelWithTheAxesCutToWholeNumbers(string horizontal, string vertical, float steer, float motor, float brake) {
+	[InlineData("-0.5", "-1", -10, 0, 100)]
+	[InlineData("-1", "0.5", -20, 5, 0)]
+	public void MainMoveDrivesItsWheelInProportionToTheAxes(string horizontal, string vertical, float steer, float motor, float brake) {
 		Run("load infiniteRun", "axis Horizontal " + horizontal, "axis Vertical " + vertical);
 		var wheel = Get<WheelCollider>("mainMove");
 		Assert.Equal((steer, motor, brake), (wheel.steerAngle, wheel.motorTorque, wheel.brakeTorque));

@@ -77,6 +77,7 @@ namespace UnityEngine {
 	public static class Mathf {
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Clamp(float value, float min, float max) => Math.Max(min, Math.Min(max, value));
+		public static float Min(float a, float b) => Math.Min(a, b);
 		// Unity rounds halves to even, as Math.Round does.
 		public static float Round(float f) => (float)Math.Round(f);
 		public static int RoundToInt(float f) => (int)Math.Round(f);

@@ -96,50 +96,49 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
         if (!stop)
         {
             time += Time.deltaTime;
-            time2 = (float)Math.Round((double)time, 2);
+            time2 = (float)Math.Round(time, 2);
         }
         if (type)
         {
             updateScore();
         }
-        Vector3 x = Input.acceleration;
-        fixedAcceleration = FixAcceleration(x);
-        float z = rigidbody.velocity.magnitude;
+        fixedAcceleration = FixAcceleration(Input.acceleration);
+        float speed = rigidbody.velocity.magnitude;
 
         // Below maxSpeed, forward tilt drives the wheel, scaled by tilt and frame time. Tilting
         // back brakes harder the further speed is under the cap: maxSpeed 30, speed 10,
         // brakeFactor 0.5 gives |−20·0.5·20| = 200.
-        if (!(z >= maxSpeed))
+        if (speed < maxSpeed)
         {
-            if (!(fixedAcceleration.x <= -0.05f))
+            if (fixedAcceleration.x > -0.05f)
             {
                 wheel.motorTorque = 520 * Time.deltaTime * Mathf.Abs(fixedAcceleration.x);
                 wheel.brakeTorque = 0;
             }
             else
             {
-                wheel.brakeTorque = Mathf.Abs((z - maxSpeed) * brakeFactor * 20);
+                wheel.brakeTorque = Mathf.Abs((speed - maxSpeed) * brakeFactor * 20);
             }
         }
-        else if (!(fixedAcceleration.x <= 0))
+        else if (fixedAcceleration.x > 0)
         {
             // At or over the cap with forward tilt, the brake grows with the excess: speed 35, cap
             // 30, factor 0.5 gives 2.5.
-            wheel.brakeTorque = Mathf.Abs((z - maxSpeed) * brakeFactor);
+            wheel.brakeTorque = Mathf.Abs((speed - maxSpeed) * brakeFactor);
         }
         else
         {
-            wheel.brakeTorque = Mathf.Abs((z - maxSpeed) * brakeFactor * 20);
+            wheel.brakeTorque = Mathf.Abs((speed - maxSpeed) * brakeFactor * 20);
         }
 
         // Steering is blocked when the tilt would turn the yaw further past 240 or below 140
         // degrees.
         ok = true;
-        if (!(transform.eulerAngles.y <= 240) && !(fixedAcceleration.y >= 0))
+        if (transform.eulerAngles.y > 240 && fixedAcceleration.y < 0)
         {
             ok = false;
         }
-        if (!(transform.eulerAngles.y >= 140) && !(fixedAcceleration.y <= 0))
+        if (transform.eulerAngles.y < 140 && fixedAcceleration.y > 0)
         {
             ok = false;
         }
@@ -166,7 +165,7 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
             float localY = secObj.transform.localRotation.eulerAngles.y;
             // A landing with the board more than 60 degrees off its local forward yaw counts as a
             // crash, as does any landing while playing is false.
-            if ((!(localY >= 300) && localY > 60) || !playing)
+            if ((localY < 300 && localY > 60) || !playing)
             {
                 Quaternion rotation = secObj.transform.localRotation;
                 Vector3 angles = rotation.eulerAngles;
@@ -185,33 +184,33 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
         }
 
         // Up to speed 3 the skier only pivots in place, with double torque, and idles.
-        if (!(z <= 3))
+        if (speed > 3)
         {
             // Volume reaches full at speed 40.
-            audio.volume = z / 40;
-            trailParticle.minEmission = z * 3;
-            trailParticle.maxEmission = z * 5.5f;
+            audio.volume = speed / 40;
+            trailParticle.minEmission = speed * 3;
+            trailParticle.maxEmission = speed * 5.5f;
             if (ok)
             {
-                if (!(Mathf.Abs(fixedAcceleration.y) <= 0.11f))
+                if (Mathf.Abs(fixedAcceleration.y) > 0.11f)
                 {
-                    // Steering falls off with speed as 4/z: speed 8, tilt 0.5, turnProgression
+                    // Steering falls off as 4/speed: speed 8, tilt 0.5, turnProgression
                     // 100, dt 0.02 gives 0.5 degrees.
-                    wheel.steerAngle = 1 / (z / 4) * fixedAcceleration.y * turnProgression * Time.deltaTime;
+                    wheel.steerAngle = 1 / (speed / 4) * fixedAcceleration.y * turnProgression * Time.deltaTime;
                     rigidbody.AddRelativeTorque(Vector3.up * fixedAcceleration.y * turnProgression * 2 * Time.deltaTime);
                 }
                 if (ok2)
                 {
                     // Tilt inside ±0.11 is a dead zone; negative tilt carves right.
-                    if (!(fixedAcceleration.y >= -0.11f))
+                    if (fixedAcceleration.y < -0.11f)
                     {
                         animationComp.CrossFade("CarveRight", 0.35f);
                     }
-                    else if (!(fixedAcceleration.y <= 0.11f))
+                    else if (fixedAcceleration.y > 0.11f)
                     {
                         animationComp.CrossFade("CarveLeft", 0.35f);
                     }
-                    else if (!(z <= maxSpeed / 2))
+                    else if (speed > maxSpeed / 2)
                     {
                         animationComp.CrossFade("Fast", 0.8f);
                     }
@@ -224,7 +223,7 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
         }
         else
         {
-            if (!(Mathf.Abs(fixedAcceleration.y) <= 0.11f))
+            if (Mathf.Abs(fixedAcceleration.y) > 0.11f)
             {
                 rigidbody.AddRelativeTorque(Vector3.up * fixedAcceleration.y * turnProgression * 4 * Time.deltaTime);
             }
@@ -241,11 +240,11 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
 
     public void CalibrateAccelerometer()
     {
-        Vector3 x = Input.acceleration;
+        Vector3 accelerationSnapshot = Input.acceleration;
         // The pose held at Start becomes the reference: its gravity reading is rotated onto
         // (0,0,-1), so later readings are relative to it.
-        Quaternion y = Quaternion.FromToRotation(new Vector3(0, 0, -1f), x);
-        calibrationQuaternion = Quaternion.Inverse(y);
+        Quaternion rotateQuaternion = Quaternion.FromToRotation(new Vector3(0, 0, -1f), accelerationSnapshot);
+        calibrationQuaternion = Quaternion.Inverse(rotateQuaternion);
     }
 
     public Vector3 FixAcceleration(Vector3 acceleration)
@@ -255,7 +254,7 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
 
     public void OnGUI()
     {
-        GUI.Label(new Rect(Screen.width / 2 - 25, 20, 200, 50), string.Empty + time2, scorestyle);
+        GUI.Label(new Rect(Screen.width / 2 - 25, 20, 200, 50), "" + time2, scorestyle);
         if (!type)
         {
             GUI.skin = hideSkin;
@@ -277,7 +276,7 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
         finished.enabled = true;
         bestTime = PlayerPrefs.GetFloat("bestTime");
         // Lower is better. GetFloat returns 0 for a missing key, hence the HasKey check.
-        if (!PlayerPrefs.HasKey("bestTime") || !(time2 > bestTime))
+        if (!PlayerPrefs.HasKey("bestTime") || time2 <= bestTime)
         {
             PlayerPrefs.SetFloat("bestTime", time2);
         }
@@ -299,14 +298,14 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
 
     public void updateScore()
     {
-        int x;
+        int shownScore;
         if (!type)
         {
-            x = Mathf.RoundToInt(score);
+            shownScore = Mathf.RoundToInt(score);
         }
         else
         {
-            x = (int)Mathf.Round(score / Time.timeSinceLevelLoad);
+            shownScore = (int)Mathf.Round(score / Time.timeSinceLevelLoad);
         }
     }
 

@@ -80,8 +80,7 @@ public class skyer : MonoBehaviour {
 	//update surface (type)
 	if (type==true)updateScore();
 	//adjust acceleration according to the current calibration
-	 var accelXYZ = Input.acceleration;
-	fixedAcceleration = FixAcceleration(accelXYZ);
+	fixedAcceleration = FixAcceleration(Input.acceleration);
 	
 		//front wheel force (acceleration)
 		float speed = rigidbody.velocity.magnitude;
@@ -215,8 +214,7 @@ public class skyer : MonoBehaviour {
 	//modify acceleration
 	public Vector3 FixAcceleration (Vector3 acceleration) {
 	
-		var fixedAcceleration = calibrationQuaternion * acceleration;
-		return fixedAcceleration;
+		return calibrationQuaternion * acceleration;
 	}
 	public void OnGUI(){
 	GUI.skin = hideSkin;
@@ -232,10 +230,9 @@ public class skyer : MonoBehaviour {
 					 fadeColor = 3;
 					 animationComp.CrossFade("TwistLeftLookRight",0.2f);
 					 score+=400*Time.deltaTime;
-					  float new1 = secObj.transform.eulerAngles.y + 210*Time.deltaTime;
-					  Vector3 angles1 = secObj.transform.eulerAngles;
-					  angles1.y = new1;
-					  secObj.transform.eulerAngles = angles1;
+					  Vector3 spinAngles = secObj.transform.eulerAngles;
+					  spinAngles.y += 210*Time.deltaTime;
+					  secObj.transform.eulerAngles = spinAngles;
 					  playing = false;
 					break;
 			case 1 : 
@@ -268,10 +265,9 @@ public class skyer : MonoBehaviour {
 					 fadeColor = 3;
 					 animationComp.CrossFade("TwistRightLookLeft",0.2f);
 					 score+=400*Time.deltaTime;
-					 float new2 = secObj.transform.eulerAngles.y + -210*Time.deltaTime;
-					  Vector3 angles2 = secObj.transform.eulerAngles;
-					  angles2.y = new2;
-					  secObj.transform.eulerAngles = angles2;
+					  Vector3 spinAngles = secObj.transform.eulerAngles;
+					  spinAngles.y -= 210*Time.deltaTime;
+					  secObj.transform.eulerAngles = spinAngles;
 					 playing = false;
 					break;
 			case 2 : fadeColor = 2;
@@ -320,29 +316,29 @@ public class skyer : MonoBehaviour {
 	}
 	public void updateScore()
 	{
-	int ms;
-	int tempOS;
-	int mm = 0;
+	int shownScore;
+	int averageScore;
+	int digitIndex = 0;
 	if (type == false)
 	{
-	ms = Mathf.RoundToInt(score);
-	while (ms!=0 )
+	shownScore = Mathf.RoundToInt(score);
+	while (shownScore!=0 )
 	{
-	numberDisplay[mm].mesh = numberArray[ms%10];
-	ms = ms/10;
-	mm+=1;
+	numberDisplay[digitIndex].mesh = numberArray[shownScore%10];
+	shownScore = shownScore/10;
+	digitIndex+=1;
 	}
 	}
 	else
 	{
-	tempOS = (int)Mathf.Round( Mathf.Min(99999, score/Time.timeSinceLevelLoad) );
+	averageScore = (int)Mathf.Round( Mathf.Min(99999, score/Time.timeSinceLevelLoad) );
 	numberDisplay[4].mesh = numberArray[0];
 	numberDisplay[3].mesh = numberArray[0];
-	while (tempOS!=0 )
+	while (averageScore!=0 )
 	{
-	numberDisplay[mm].mesh = numberArray[tempOS%10];
-	tempOS = tempOS/10;
-	mm+=1;
+	numberDisplay[digitIndex].mesh = numberArray[averageScore%10];
+	averageScore = averageScore/10;
+	digitIndex+=1;
 	}
 	}
 	}

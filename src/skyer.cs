@@ -34,10 +34,10 @@ public class skyer : MonoBehaviour {
 	
 	//movement updates
 	private float canRotate = 1;
-	private bool ok = true;
-	private bool ok2 = true;
-	private bool processed = false;
-	private bool processedX2 = false;
+	private bool canSteer = true;
+	private bool canAnimate = true;
+	private bool landingDone = false;
+	private bool takeoffDone = false;
 	private float timeCache;
 	private bool grounded;
 	
@@ -108,30 +108,30 @@ public class skyer : MonoBehaviour {
 		}
 		//rotation (with momentum) verry experimental							
 		//force
-		ok = true; // turn phase
-		if (transform.eulerAngles.y > 240 && fixedAcceleration.y < 0) ok = false;
-		if (transform.eulerAngles.y < 140 && fixedAcceleration.y > 0)ok = false;
+		canSteer = true; // turn phase
+		if (transform.eulerAngles.y > 240 && fixedAcceleration.y < 0) canSteer = false;
+		if (transform.eulerAngles.y < 140 && fixedAcceleration.y > 0)canSteer = false;
 		grounded = wheel.GetGroundHit (out outHit);
 		//fali backwards on jump
 		if (grounded == false)
 		{
-			ok = false;
+			canSteer = false;
 			timeCache = Time.time;
 			cScript.setX();
-			if (processedX2==false)
+			if (takeoffDone==false)
 			{
 				trailParticle.emit = false;
 				audio.Pause();
-				ok2 = false;
-				processedX2 = true;
-				processed = false;
+				canAnimate = false;
+				takeoffDone = true;
+				landingDone = false;
 			}
 		}
 		
 		//landing sequence
 		else
 		{
-			if (processed==false)
+			if (landingDone==false)
 			{
 				if ((secObj.transform.localRotation.eulerAngles.y < 300 && secObj.transform.localRotation.eulerAngles.y > 60) || playing == false)
 				{
@@ -145,10 +145,10 @@ public class skyer : MonoBehaviour {
 				trailParticle.emit = true;
 				audio.Play();
 				cScript.resetX();
-				processedX2 = false;
-				processed = true;
+				takeoffDone = false;
+				landingDone = true;
 				trickType = -1;
-				ok2 = true;
+				canAnimate = true;
 			}
 		}
 		if (speed > 3) // non acciddenty turn 
@@ -156,7 +156,7 @@ public class skyer : MonoBehaviour {
 		audio.volume = speed/40;
 		trailParticle.minEmission = speed*3;
 		trailParticle.maxEmission = speed*5.5f;
-		if (ok == true)
+		if (canSteer == true)
 		{
 			if (Mathf.Abs(fixedAcceleration.y) > 0.11f)
 			{
@@ -166,7 +166,7 @@ public class skyer : MonoBehaviour {
 			rigidbody.AddRelativeTorque (Vector3.up*fixedAcceleration.y*turnProgression*canRotate*2);
 			}
 			//animation for foward and turn;
-			if (ok2 == true)
+			if (canAnimate == true)
 			{
 				if (fixedAcceleration.y < -0.11f)
 				{
@@ -282,7 +282,7 @@ public class skyer : MonoBehaviour {
 		else
 		{
 			fadeColor = 0;
-			if (processed == true)
+			if (landingDone == true)
 			{
 				Quaternion resetRotation = secObj.transform.localRotation;
 				resetRotation.eulerAngles = eulerAnglesX;

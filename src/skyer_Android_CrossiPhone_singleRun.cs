@@ -40,10 +40,10 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
     private WheelHit outHit;
     private Quaternion calibrationQuaternion;
     private float canRotate = 1;
-    private bool ok = true;
-    private bool ok2 = true;
-    private bool processed;
-    private bool processedX2;
+    private bool canSteer = true;
+    private bool canAnimate = true;
+    private bool landingDone;
+    private bool takeoffDone;
     private float timeCache;
     private bool grounded;
     private bool needsFade = true;
@@ -133,34 +133,34 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
 
         // Steering is blocked when the tilt would turn the yaw further past 240 or below 140
         // degrees.
-        ok = true;
+        canSteer = true;
         if (transform.eulerAngles.y > 240 && fixedAcceleration.y < 0)
         {
-            ok = false;
+            canSteer = false;
         }
         if (transform.eulerAngles.y < 140 && fixedAcceleration.y > 0)
         {
-            ok = false;
+            canSteer = false;
         }
 
         grounded = wheel.GetGroundHit(out outHit);
         if (!grounded)
         {
-            ok = false;
+            canSteer = false;
             timeCache = Time.time;
             cScript.setX();
-            // processedX2 makes the airborne setup run once per jump; clearing processed lets
+            // takeoffDone makes the airborne setup run once per jump; clearing landingDone lets
             // landing run once.
-            if (!processedX2)
+            if (!takeoffDone)
             {
                 trailParticle.emit = false;
                 audio.Pause();
-                ok2 = false;
-                processedX2 = true;
-                processed = false;
+                canAnimate = false;
+                takeoffDone = true;
+                landingDone = false;
             }
         }
-        else if (!processed)
+        else if (!landingDone)
         {
             float localY = secObj.transform.localRotation.eulerAngles.y;
             // A landing with the board more than 60 degrees off its local forward yaw counts as a
@@ -177,10 +177,10 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
             trailParticle.emit = true;
             audio.Play();
             cScript.resetX();
-            processedX2 = false;
-            processed = true;
+            takeoffDone = false;
+            landingDone = true;
             trickType = -1;
-            ok2 = true;
+            canAnimate = true;
         }
 
         // Up to speed 3 the skier only pivots in place, with double torque, and idles.
@@ -190,7 +190,7 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
             audio.volume = speed / 40;
             trailParticle.minEmission = speed * 3;
             trailParticle.maxEmission = speed * 5.5f;
-            if (ok)
+            if (canSteer)
             {
                 if (Mathf.Abs(fixedAcceleration.y) > 0.11f)
                 {
@@ -199,7 +199,7 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
                     wheel.steerAngle = 1 / (speed / 4) * fixedAcceleration.y * turnProgression * Time.deltaTime;
                     rigidbody.AddRelativeTorque(Vector3.up * fixedAcceleration.y * turnProgression * 2 * Time.deltaTime);
                 }
-                if (ok2)
+                if (canAnimate)
                 {
                     // Tilt inside ±0.11 is a dead zone; negative tilt carves right.
                     if (fixedAcceleration.y < -0.11f)

@@ -27,12 +27,12 @@ public class cameraScript : MonoBehaviour {
 
 	} 
 	
-	public void setX () {
+	public void holdRotation () {
 		// Near-zero damping almost freezes rotation while smoothRotation is on.
 		rotationDamping = 0.001f;
 	}
 	
-	public void resetX () {
+	public void releaseRotation () {
 		rotationDamping = 10;
 	}
 

@@ -4,12 +4,12 @@ using UnityEngine;
 public class drawLoading : MonoBehaviour {
 
 	public Texture2D texLoad;
-	private bool setX = false;
+	private bool loadRequested = false;
 	
 	public void LateUpdate () {
 		// The flag ensures the level load is requested only once.
-		if (setX == false) {
-			setX = true;
+		if (loadRequested == false) {
+			loadRequested = true;
 			Application.LoadLevel("" + PlayerPrefs.GetString("LevelToLoad"));
 		}
 	}

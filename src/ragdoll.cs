@@ -10,7 +10,7 @@ public class ragdoll : MonoBehaviour
    public GameObject gameObjRag;
    public GameObject x;
    private bool switching = false;
-   public virtual void switchX ()
+   public virtual void switchToRagdoll ()
    {
       // Blocks a second ragdoll while one is already out.
       if( !switching )

@@ -117,7 +117,7 @@ public class skyer : MonoBehaviour {
 		{
 			canSteer = false;
 			timeCache = Time.time;
-			cScript.setX();
+			cScript.holdRotation();
 			if (takeoffDone==false)
 			{
 				trailParticle.emit = false;
@@ -144,7 +144,7 @@ public class skyer : MonoBehaviour {
 				}
 				trailParticle.emit = true;
 				audio.Play();
-				cScript.resetX();
+				cScript.releaseRotation();
 				takeoffDone = false;
 				landingDone = true;
 				trickType = -1;
@@ -298,7 +298,7 @@ public class skyer : MonoBehaviour {
 	}
 	public void doRagdoll()
 	{
-		radDollObj.switchX();
+		radDollObj.switchToRagdoll();
 		healthBar.SendMessage("customHit", 20);
 	}
 	public void finishGame()

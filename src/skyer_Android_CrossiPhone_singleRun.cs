@@ -148,7 +148,7 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
         {
             canSteer = false;
             timeCache = Time.time;
-            cScript.setX();
+            cScript.holdRotation();
             // takeoffDone makes the airborne setup run once per jump; clearing landingDone lets
             // landing run once.
             if (!takeoffDone)
@@ -176,7 +176,7 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
             }
             trailParticle.emit = true;
             audio.Play();
-            cScript.resetX();
+            cScript.releaseRotation();
             takeoffDone = false;
             landingDone = true;
             trickType = -1;
@@ -263,7 +263,7 @@ public class skyer_Android_CrossiPhone_singleRun : MonoBehaviour
 
     public void doRagdoll()
     {
-        radDollObj.switchX();
+        radDollObj.switchToRagdoll();
         // Stores the time at the moment of the crash.
         PlayerPrefs.SetFloat("time3", time2);
         healthBar.SendMessage("customHit", 20);

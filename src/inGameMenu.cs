@@ -91,7 +91,7 @@ public class inGameMenu : MonoBehaviour {
 	public virtual void switch0to1() {
 		glevel					= 1;
 		skierAudio.mute			= true;
-		StartCoroutine(disableTex());
+		StartCoroutine(freezeTime());
 		Hashtable	myHashTable;
 		myHashTable = new Hashtable();
 		myHashTable.Add("onUpdate","updatePos");
@@ -103,7 +103,7 @@ public class inGameMenu : MonoBehaviour {
 		
 	}
 	public virtual void switch1to0() {
-		// Time must run again before sliding out, since acc's wait counts scaled time.
+		// Time must run again before sliding out, since hidePanel's wait counts scaled time.
 		if (!finished) Time.timeScale = 1;
 		Hashtable	myHashTable;
 		myHashTable = new Hashtable();
@@ -112,19 +112,19 @@ public class inGameMenu : MonoBehaviour {
 		myHashTable.Add("to",-iniRect.width);
 		myHashTable.Add("time",0.5f);
 		iTween.ValueTo(gameObject,myHashTable);
-		StartCoroutine(acc());
+		StartCoroutine(hidePanel());
 		
 	}
 	public virtual void updatePos(float newPos) {
 		iniRect.x = newPos;
 	}
 	
-	public virtual IEnumerator disableTex() {
+	public virtual IEnumerator freezeTime() {
 		// Freezes time only after the 0.5-second slide-in has had time to run.
 		yield return new WaitForSeconds(0.5f);
 		Time.timeScale = 0;
 	}
-	public virtual IEnumerator acc() {
+	public virtual IEnumerator hidePanel() {
 		yield return new WaitForSeconds(0.5f);
 		// Reset only after the slide-out, so the panel keeps drawing while it leaves.
 		glevel					= 0;

@@ -51,10 +51,10 @@ public class audioOn_Off_InGame : MonoBehaviour {
 	/// <summary>
 	/// true mutes and stores "1", false unmutes and stores "0". Every call rewrites the preference.
 	/// </summary>
-	public void setAudio (bool setType)
+	public void setAudio (bool mute)
 	{
-		_audioListener.mute = setType;
-		if (setType == true) {
+		_audioListener.mute = mute;
+		if (mute == true) {
 			PlayerPrefs.SetString("audioOption", "1");
 		} else {
 			PlayerPrefs.SetString("audioOption", "0");

@@ -23,9 +23,8 @@ public class HealthBar : MonoBehaviour {
 		// Contacts on layer 9 and impacts at relative speed 2 or less cause no damage.
 		if (collision.relativeVelocity.magnitude > 2.0 && collision.gameObject.layer != 9) {
 			AudioSource.PlayClipAtPoint(ouch, collider.transform.position);
-			hitDamage = 0;
 			// Damage is 20 plus the impact speed, truncated: speed 7.6 gives 27.
-			hitDamage = (int)(20 + collision.relativeVelocity.magnitude*1);
+			hitDamage = (int)(20 + collision.relativeVelocity.magnitude);
 			rag = PlayerPrefs.GetInt("ragdoll");
 			// A set ragdoll flag makes this hit count once more, then the flag is cleared.
 			if (rag == 1) {

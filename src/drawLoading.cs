@@ -10,7 +10,7 @@ public class drawLoading : MonoBehaviour {
 		// The flag ensures the level load is requested only once.
 		if (loadRequested == false) {
 			loadRequested = true;
-			Application.LoadLevel("" + PlayerPrefs.GetString("LevelToLoad"));
+			Application.LoadLevel(PlayerPrefs.GetString("LevelToLoad"));
 		}
 	}
 

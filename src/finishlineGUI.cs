@@ -25,7 +25,7 @@ public class finishlineGUI : MonoBehaviour {
 			if (GUI.Button(new Rect(1, 1, 64, 32), "")) {
 				// Reloading the current scene by name gives a retry. LoadLevel(0) goes to the
 				// first scene in the build list.
-				Application.LoadLevel("" + Application.loadedLevelName);
+				Application.LoadLevel(Application.loadedLevelName);
 			}
 			if (GUI.Button(new Rect(17, 35, 32, 32), "")) {
 				Application.LoadLevel(0);
@@ -35,7 +35,7 @@ public class finishlineGUI : MonoBehaviour {
 		// This restart button always shows. Its 48 px hit area is larger than its 32 px icon.
 		GUI.DrawTexture(new Rect(1, 1, 32, 32), realoadLevelTex);
 		if (GUI.Button(new Rect(1, 1, 48, 48), "")) {
-			Application.LoadLevel("" + Application.loadedLevelName);
+			Application.LoadLevel(Application.loadedLevelName);
 		}
 	}
 	

@@ -37,9 +37,9 @@ public class inGameMenu : MonoBehaviour {
 		xRectPlay						= xRect;
 		xRectBack						= xRect;
 		xRectPlay.y					= xRect.y+(Screen.height-20)/4+5;
-		xRectPlay.x					= (float)((Screen.width/6)-55);
+		xRectPlay.x					= (Screen.width/6)-55;
 		xRectBeintoo.y				= xRectPlay.y+(Screen.height-20)/4+5;
-		xRectBeintoo.x				= (float)((Screen.width/6)-55);
+		xRectBeintoo.x				= (Screen.width/6)-55;
 		xRectBeintoo.width			= xRectPlay.width;
 		xRectBeintoo.height			= xRectBeintoo.width;
 		xRectBack.y					= xRectBeintoo.y+(Screen.height-20)/4+5;
@@ -67,7 +67,7 @@ public class inGameMenu : MonoBehaviour {
 			GUI.DrawTexture(new Rect(1,1,(Screen.width/3)-3,Screen.height-3),texBox);
 			GUI.DrawTexture(xRect,texReload,ScaleMode.ScaleToFit);
 			if (GUI.Button(xRect," ",testStyle)) {
-				Application.LoadLevel(""+Application.loadedLevelName);
+				Application.LoadLevel(Application.loadedLevelName);
 			}
 			GUI.DrawTexture(xRectPlay,texPlay,ScaleMode.ScaleToFit);
 			if (GUI.Button(xRectPlay," ",testStyle)) {	

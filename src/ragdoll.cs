@@ -17,11 +17,9 @@ public class ragdoll : MonoBehaviour
       {
          switching = true;
          x = (GameObject) Instantiate(gameObjRag,gameObjMain.transform.position,gameObjMain.transform.rotation);
-         int y = 0;
-         
-         for(y=0;(y < (meshRenderers.Length));y++)
+         for(int i = 0; i < meshRenderers.Length; i++)
          {
-            meshRenderers[y].renderer.enabled = false;
+            meshRenderers[i].renderer.enabled = false;
          }
          
          // Kinematic keeps physics from moving the hidden body.
@@ -35,11 +33,9 @@ public class ragdoll : MonoBehaviour
       // After eight seconds the swap is undone.
       yield return new WaitForSeconds(8);
       Destroy(x);
-      int y = 0;
-      
-      for(y=0;(y < (meshRenderers.Length));y++)
+      for(int i = 0; i < meshRenderers.Length; i++)
          {
-            meshRenderers[y].renderer.enabled = true;
+            meshRenderers[i].renderer.enabled = true;
          }
       gameObjMain.rigidbody.isKinematic = false;
       switching = false;

@@ -1,11 +1,11 @@
 using System;
 
+/// <summary>
+/// Explicit values keep stored data stable if members are reordered.
+/// </summary>
 [Serializable]
 public enum FeatureType
 {
-    /// <summary>
-    /// Explicit values keep stored data stable if members are reordered.
-    /// </summary>
     Mountains = 0,
     Hills = 1,
     Plateaus = 2

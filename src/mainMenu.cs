@@ -15,7 +15,7 @@ public class mainMenu : MonoBehaviour
    public Texture2D helpText;
    public GUIStyle testStyle;
    private int lastCompute = -1;
-   private bool computing;
+   private bool computeing;
    private int curAction = -1;
    public int level = 1;
    
@@ -130,9 +130,9 @@ public class mainMenu : MonoBehaviour
    /// </summary>
    public virtual IEnumerator iGUI (int by)
    {
-      if(!computing)
+      if(!computeing)
       {
-          computing = true;
+          computeing = true;
           float startTime = Time.time + 1f;
         
           while(startTime > Time.time)
@@ -141,7 +141,7 @@ public class mainMenu : MonoBehaviour
              rects[by].height = rects[by].height + Time.deltaTime*20;
              yield return null;
           }   
-          computing = true;
+          computeing = true;
           lastCompute = by; 
       }
    }
@@ -151,9 +151,9 @@ public class mainMenu : MonoBehaviour
    /// </summary>
    public virtual IEnumerator dGUI (int by)
    {
-      if(!computing)
+      if(!computeing)
       {
-          computing = true;
+          computeing = true;
           float startTime = Time.time + 1f;
         
           while(startTime > Time.time)
@@ -162,7 +162,7 @@ public class mainMenu : MonoBehaviour
              rects[by].height = rects[by].height - Time.deltaTime*20;
              yield return null;
           }   
-          computing = true;
+          computeing = true;
           lastCompute = -1;
           doCompute();
       }
